@@ -187,10 +187,10 @@ namespace Activity_Scheduler
 				}
 				return path;
 			}
-			// With no registry key, the null key throws and is caught, which gives the current
-			// directory. A key without an InstallDir value returns null.
-			RegistryKey key = GetAppKey(false);
+			// With no registry key, or no Wow6432Node to look in, the lookup throws and is caught,
+			// which gives the current directory. A key without an InstallDir value returns null.
 			try {
+				RegistryKey key = GetAppKey(false);
 				return (string) key.GetValue("InstallDir");
 			} catch (Exception) {
 				Console.WriteLine("Couldn't find install directory");

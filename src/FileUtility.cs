@@ -100,8 +100,8 @@ namespace Activity_Scheduler
         /// <returns>Basename of the path</returns>
         public static string BaseName(string path)
         {
-            // Only backslash separators are split; "dir/data.xml" comes back whole.
-            int lastIndexOf = path.LastIndexOf('\\');
+            // Splits at the last backslash or slash: "dir/data.xml" gives "data.xml".
+            int lastIndexOf = path.LastIndexOfAny(new char[] { '\\', '/' });
             if (lastIndexOf >= 0)
                 return path.Substring(lastIndexOf + 1);
             else

@@ -127,7 +127,7 @@ namespace Activity_Scheduler
       return s;
     }
 
-    private string GetWebImage( string imageFile )
+    public static string GetWebImage( string imageFile )
     {
       // Convert if WMF
       if (imageFile.EndsWith(".wmf") )

@@ -91,7 +91,7 @@ namespace Activity_Scheduler
 			}
 			
 			string fileName = FileUtility.BaseName(filename);
-			ImageUtility.SaveImage(image, GetStandardImageDir() + @"\" + fileName);
+			ImageUtility.SaveImage(image, System.IO.Path.Combine( GetStandardImageDir(), fileName ));
 			
 			// Imported images replace any earlier entry with the same base name.
 			images[fileName] = image;
@@ -181,7 +181,7 @@ namespace Activity_Scheduler
 						// load the image
 						try
 						{
-							Image image = Image.FromFile( imageDir + @"\" + fileName );
+							Image image = Image.FromFile( System.IO.Path.Combine( imageDir, fileName ) );
 							if ( image != null )
 							{
 								names.Add( fileName );
@@ -218,15 +218,15 @@ namespace Activity_Scheduler
 		/// </summary>
 		private static string GetStandardImageDir()
 		{
-			string dir = System.IO.Directory.GetCurrentDirectory() + @"\images";
+			string dir = System.IO.Path.Combine( System.IO.Directory.GetCurrentDirectory(), "images" );
 			if ( System.IO.Directory.Exists( dir ) )
 				return dir;
 
-			dir = System.IO.Directory.GetCurrentDirectory() + @"\..\..\images";
+			dir = System.IO.Path.Combine( System.IO.Directory.GetCurrentDirectory(), "..", "..", "images" );
 			if ( System.IO.Directory.Exists( dir ) )
 				return dir;
 
-			dir = ApplicationConfiguration.Instance.GetDataDirectory() + @"\images";
+			dir = System.IO.Path.Combine( ApplicationConfiguration.Instance.GetDataDirectory(), "images" );
 			if ( System.IO.Directory.Exists( dir ) )
 				return dir;
 

@@ -65,12 +65,13 @@ namespace Activity_Scheduler.UI
 		}
 		
 		/// <summary>
-		/// Counts 7-day steps back from the date until before the 1st. Days 1 to 7 give 2, days 8
-		/// to 14 give 3.
+		/// Counts 7-day steps back from the date until before the Sunday on or before the 1st,
+		/// which gives the date's Calendar row: the first week is 1, the next 2.
 		/// </summary>
 		private int GetWeekNumber(DateTime date) {
 			DateTime firstDayOfMonth = new DateTime(date.Year, date.Month, 1);
-			int weekNum = 1;
+			firstDayOfMonth = firstDayOfMonth.AddDays(-(int)firstDayOfMonth.DayOfWeek);
+			int weekNum = 0;
 			DateTime current = date;
 			while (current >= firstDayOfMonth) {
 				current = current.AddDays(-7);
