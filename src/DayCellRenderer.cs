@@ -75,7 +75,9 @@ namespace Activity_Scheduler
 			if (text.Length == 0)
 				return y;
 			SizeF size = graphics.MeasureString(text, font, (int) width);
-			graphics.DrawString(text, font, brush, new RectangleF(xOrigin, y, width, size.Height));
+			// No height is given, so nothing is clipped: under Mono a printer page clips a measured
+			// height away.
+			graphics.DrawString(text, font, brush, new RectangleF(xOrigin, y, width, 0));
 			return y + size.Height;
 		}
 

@@ -295,8 +295,23 @@ namespace Activity_Scheduler.UI
 		{
 			PrintDialog dialog = new PrintDialog();
 			dialog.Document = new PrintDocument();
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				dialog.Document.PrintPage += new PrintPageEventHandler(UnixPrintPage);
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 				PrintCalendar(dialog.Document, dialog.PrinterSettings.Copies, monthCalendar.SelectionStart, monthCalendar.SelectionEnd, weeks);
+		}
+
+		/// <summary>
+		/// Mono places text on a printer page as if its unit were points, while lines follow the
+		/// page unit. Drawing in points, scaled back to hundredths of an inch, puts both in the same
+		/// place; the text comes out at 72% of its size. Every page shares one Graphics, so the scale is
+		/// set anew.
+		/// </summary>
+		private static void UnixPrintPage(object sender, PrintPageEventArgs e)
+		{
+			e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Point;
+			e.Graphics.ResetTransform();
+			e.Graphics.ScaleTransform(0.72f, 0.72f);
 		}
 
 		/// <summary>

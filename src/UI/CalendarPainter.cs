@@ -41,16 +41,11 @@ namespace Activity_Scheduler.UI
 			string[] decorations = ApplicationConfiguration.Instance.MonthlyDecorations[month.Month];
 			DrawDecoration(graphics, decorations[0], bounds.X, bounds.Y, titleHeight);
 			DrawDecoration(graphics, decorations[1], bounds.Right - titleHeight, bounds.Y, titleHeight);
-			StringFormat centered = new StringFormat();
-			centered.Alignment = StringAlignment.Center;
-			centered.LineAlignment = StringAlignment.Center;
-			graphics.DrawString(month.ToString("MMMM yyyy"), titleFont, Brushes.Black,
-				new RectangleF(bounds.X, bounds.Y, bounds.Width, titleHeight), centered);
+			DrawCentered(graphics, month.ToString("MMMM yyyy"), titleFont, new RectangleF(bounds.X, bounds.Y, bounds.Width, titleHeight));
 
 			for (int column = 0; column < cal.NumColumns; column++) {
 				float x = bounds.X + column * cellWidth;
-				graphics.DrawString(cal.GetDayOfWeek(column), headingFont, Brushes.Black,
-					new RectangleF(x, bounds.Y + titleHeight, cellWidth, headingFont.Height), centered);
+				DrawCentered(graphics, cal.GetDayOfWeek(column), headingFont, new RectangleF(x, bounds.Y + titleHeight, cellWidth, headingFont.Height));
 
 				for (int row = firstWeek; row <= lastWeek; row++) {
 					DateTime date = cal.GetDate(column, row);
@@ -70,6 +65,16 @@ namespace Activity_Scheduler.UI
 					graphics.ResetClip();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Centres the text by measuring it: a layout rectangle's alignment lands in the wrong
+		/// place on a printer page under Mono.
+		/// </summary>
+		private void DrawCentered(Graphics graphics, string text, Font font, RectangleF area)
+		{
+			SizeF size = graphics.MeasureString(text, font);
+			graphics.DrawString(text, font, Brushes.Black, area.X + (area.Width - size.Width) / 2, area.Y + (area.Height - size.Height) / 2);
 		}
 
 		private void DrawDecoration(Graphics graphics, string name, float x, float y, float size)
