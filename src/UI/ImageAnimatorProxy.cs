@@ -81,8 +81,16 @@ namespace Activity_Scheduler.UI
       try
       {
         sender = (Image)obj;
-        ImageAnimator.UpdateFrames(sender);
-        file = (string)sender.Tag;
+        // Mono raises the event without its image, so every animated image moves on a frame.
+        if( sender == null )
+        {
+          ImageAnimator.UpdateFrames();
+        }
+        else
+        {
+          ImageAnimator.UpdateFrames(sender);
+          file = (string)sender.Tag;
+        }
       }
       catch( InvalidOperationException )
       {

@@ -36,9 +36,9 @@ namespace Activity_Scheduler.UI
 			// 
 			// dayRadioButton
 			// 
-			this.dayRadioButton.AutoSize = true;
 			this.dayRadioButton.Location = new System.Drawing.Point(3, 5);
 			this.dayRadioButton.Name = "dayRadioButton";
+			this.dayRadioButton.Size = new System.Drawing.Size(54, 20);
 			this.dayRadioButton.TabIndex = 0;
 			this.dayRadioButton.Text = "Day";
 			this.dayRadioButton.CheckedChanged += new System.EventHandler(this.FieldChanged);
@@ -56,9 +56,9 @@ namespace Activity_Scheduler.UI
 			// 
 			// weekRadioButton
 			// 
-			this.weekRadioButton.AutoSize = true;
 			this.weekRadioButton.Location = new System.Drawing.Point(3, 32);
 			this.weekRadioButton.Name = "weekRadioButton";
+			this.weekRadioButton.Size = new System.Drawing.Size(54, 20);
 			this.weekRadioButton.TabIndex = 2;
 			this.weekRadioButton.Text = "The";
 			// 
