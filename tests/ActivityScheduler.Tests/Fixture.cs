@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using Activity_Scheduler;
 using Xunit;
 
@@ -50,6 +51,31 @@ namespace ActivityScheduler.Tests
 		public static string DataFile(string name)
 		{
 			return Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "Activity Scheduler", name);
+		}
+
+		public static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T) parent.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// Runs the action on the next dialog of type T that opens, from the dialog's own message
+		/// loop, the way a person's clicks reach it.
+		/// </summary>
+		public static void WhenOpen<T>(Action<T> action) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate {
+				foreach (Form form in Application.OpenForms) {
+					if (form is T && form.Visible) {
+						timer.Stop();
+						action((T) form);
+						return;
+					}
+				}
+			};
+			timer.Start();
 		}
 
 		public static Activity AddActivity(string title, DateTime date, RecurrenceRelation recurrence)
