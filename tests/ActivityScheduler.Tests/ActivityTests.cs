@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ActivityScheduler.Tests
 {
-	public class ActivityTests
+	public class ActivityTests : Fixture
 	{
 		[Fact]
 		public void ActivityAddedFromTheMainWindowRecursAsItsRelationSays()

@@ -11,9 +11,9 @@ namespace ActivityScheduler.Tests
 {
 	/// <summary>
 	/// Runs the program's code as from its output folder, with its data in a fresh temporary
-	/// folder, never the user's.
+	/// folder, never the user's: every test class derives from it, so this is set up first.
 	/// </summary>
-	static class Fixture
+	public abstract class Fixture
 	{
 		static Fixture()
 		{

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ActivityScheduler.Tests
 {
-	public class ImageTests
+	public class ImageTests : Fixture
 	{
 		[Fact]
 		public void ImportedImageIsListedSavedAndThumbnailed()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ActivityScheduler.Tests
 {
-	public class PrintingTests
+	public class PrintingTests : Fixture
 	{
 		private static int PreviewPages(DateTime start, DateTime end, bool weeks)
 		{

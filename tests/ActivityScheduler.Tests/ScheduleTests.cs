@@ -11,7 +11,7 @@ using Xunit;
 
 namespace ActivityScheduler.Tests
 {
-	public class ScheduleTests
+	public class ScheduleTests : Fixture
 	{
 		[Fact]
 		public void CalendarsAreAddedDeletedReorderedAndColoured()
