@@ -87,35 +87,35 @@ namespace Activity_Scheduler.UI
 			// 
 			this.titleTextBox.Location = new System.Drawing.Point(88, 12);
 			this.titleTextBox.Name = "titleTextBox";
-			this.titleTextBox.Size = new System.Drawing.Size(260, 20);
+			this.titleTextBox.Size = new System.Drawing.Size(366, 20);
 			this.titleTextBox.TabIndex = 0;
 			// 
 			// dateTimePicker
 			// 
 			this.dateTimePicker.Location = new System.Drawing.Point(88, 38);
 			this.dateTimePicker.Name = "dateTimePicker";
-			this.dateTimePicker.Size = new System.Drawing.Size(200, 20);
+			this.dateTimePicker.Size = new System.Drawing.Size(230, 20);
 			this.dateTimePicker.TabIndex = 1;
 			// 
 			// timeTextBox
 			// 
 			this.timeTextBox.Location = new System.Drawing.Point(88, 64);
 			this.timeTextBox.Name = "timeTextBox";
-			this.timeTextBox.Size = new System.Drawing.Size(260, 20);
+			this.timeTextBox.Size = new System.Drawing.Size(366, 20);
 			this.timeTextBox.TabIndex = 2;
 			// 
 			// costTextBox
 			// 
 			this.costTextBox.Location = new System.Drawing.Point(88, 90);
 			this.costTextBox.Name = "costTextBox";
-			this.costTextBox.Size = new System.Drawing.Size(260, 20);
+			this.costTextBox.Size = new System.Drawing.Size(366, 20);
 			this.costTextBox.TabIndex = 3;
 			// 
 			// locationTextBox
 			// 
 			this.locationTextBox.Location = new System.Drawing.Point(88, 116);
 			this.locationTextBox.Name = "locationTextBox";
-			this.locationTextBox.Size = new System.Drawing.Size(260, 20);
+			this.locationTextBox.Size = new System.Drawing.Size(366, 20);
 			this.locationTextBox.TabIndex = 4;
 			// 
 			// calendarComboBox
@@ -140,7 +140,7 @@ namespace Activity_Scheduler.UI
 			this.detailsTextBox.Multiline = true;
 			this.detailsTextBox.Name = "detailsTextBox";
 			this.detailsTextBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-			this.detailsTextBox.Size = new System.Drawing.Size(260, 80);
+			this.detailsTextBox.Size = new System.Drawing.Size(366, 80);
 			this.detailsTextBox.TabIndex = 7;
 			// 
 			// spellingButton
