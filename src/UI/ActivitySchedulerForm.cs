@@ -320,12 +320,13 @@ namespace Activity_Scheduler.UI
 		/// </summary>
 		internal static void PrintCalendar(PrintDocument document, short copies, DateTime start, DateTime end, bool weeks)
 		{
-			List<DateTime> pages = GetMonths(start, end);
+			List<DateTime> pages;
 			if (weeks) {
-				pages.Clear();
+				pages = new List<DateTime>();
 				for (DateTime day = start.Date.AddDays(-(int) start.DayOfWeek); day <= end; day = day.AddDays(7))
 					pages.Add(day < start ? start.Date : day);
-			}
+			} else
+				pages = GetMonths(start, end);
 			CalendarPrinter printer = new CalendarPrinter(document, pages);
 			printer.PrintWeeks = weeks;
 			printer.StartPrint(copies);
