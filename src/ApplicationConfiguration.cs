@@ -187,11 +187,11 @@ namespace Activity_Scheduler
 				}
 				return path;
 			}
-			// With no registry key, or no Wow6432Node to look in, the lookup throws and is caught,
-			// which gives the current directory. A key without an InstallDir value returns null.
+			// With no registry key, the null key throws and is caught, which gives the current
+			// directory. A key without an InstallDir value returns null.
 			try {
-				RegistryKey key = GetAppKey(false);
-				return (string) key.GetValue("InstallDir");
+				using (RegistryKey key = GetAppKey(false))
+					return (string) key.GetValue("InstallDir");
 			} catch (Exception) {
 				Console.WriteLine("Couldn't find install directory");
 				return Directory.GetCurrentDirectory();
@@ -466,10 +466,10 @@ namespace Activity_Scheduler
 			// in place.
 			configuration = MakeDefaultConfiguration();
 			try {
-				FileStream reader = new FileStream(ConfigurationFile, FileMode.Open);
-				XmlSerializer deserializer = CreateSerializer();
-				configuration = (SerializableConfiguration) deserializer.Deserialize(reader);
-				reader.Close();
+				using (FileStream reader = new FileStream(ConfigurationFile, FileMode.Open)) {
+					XmlSerializer deserializer = CreateSerializer();
+					configuration = (SerializableConfiguration) deserializer.Deserialize(reader);
+				}
 			} catch (Exception e) {
 				Console.WriteLine(e);
 			}
@@ -499,13 +499,18 @@ namespace Activity_Scheduler
 			RegistryKey localMachine =
 				Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software");
 			RegistryKey appKey = localMachine.OpenSubKey(appKeyPath, writable);
+			localMachine.Close();
 
 			if (appKey == null) {
 				// probably running 64-bit windows, we need to go to the Wow6432Node
-				// for the 32-bit registry settings
+				// for the 32-bit registry settings; 32-bit windows has none
 				localMachine = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software");
-				localMachine = localMachine.OpenSubKey("Wow6432Node");
-				appKey = localMachine.OpenSubKey(appKeyPath, writable);
+				RegistryKey wow6432Node = localMachine.OpenSubKey("Wow6432Node");
+				localMachine.Close();
+				if (wow6432Node == null)
+					return null;
+				appKey = wow6432Node.OpenSubKey(appKeyPath, writable);
+				wow6432Node.Close();
 			}
 			return appKey;
 		}

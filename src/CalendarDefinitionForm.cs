@@ -287,7 +287,7 @@ namespace Activity_Scheduler
 
 		/// <summary>
 		/// Nothing here checks the name, so whatever text was typed is passed on once confirmed,
-		/// including an empty one. The lists on this form keep the names loaded at construction.
+		/// including an empty one. The lists on this form take the new name, so Save keeps it.
 		/// </summary>
 		private void addButton_Click(object sender, System.EventArgs e)
 		{
@@ -299,12 +299,17 @@ namespace Activity_Scheduler
 					MessageBoxIcon.Question);
 			if (result == DialogResult.Yes) {
 				ScheduleManager.Instance.AddCalendar(newCalendarTextBox.Text);
+				if (!calendarListBox.Items.Contains(newCalendarTextBox.Text)) {
+					calendarListBox.Items.Add(newCalendarTextBox.Text);
+					deleteCalendarComboBox.Items.Add(newCalendarTextBox.Text);
+				}
 			}
 		}
 
 		/// <summary>
-		/// The combo box is a drop-down list, so the text is one of the loaded names, or empty when
-		/// nothing is picked.
+		/// The combo box is a drop-down list, so the text is one of the listed names, or empty when
+		/// nothing is picked. A deleted name leaves the lists on this form, so Save can't bring it
+		/// back.
 		/// </summary>
 		private void deleteButton_Click(object sender, System.EventArgs e)
 		{
@@ -315,7 +320,12 @@ namespace Activity_Scheduler
 					MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question);
 			if (result == DialogResult.Yes) {
-				ScheduleManager.Instance.DeleteCalendar(deleteCalendarComboBox.Text);
+				string name = deleteCalendarComboBox.Text;
+				ScheduleManager.Instance.DeleteCalendar(name);
+				if (!ScheduleManager.Instance.Calendars.Contains(name)) {
+					calendarListBox.Items.Remove(name);
+					deleteCalendarComboBox.Items.Remove(name);
+				}
 			}
 		}
 
@@ -436,6 +446,7 @@ namespace Activity_Scheduler
 				ApplicationConfiguration.Instance.SetCalendarColor(GetSelectedCalendar(), dialog.Color);
 				calendarColorPreviewButton.Color = dialog.Color;
 			}
+			dialog.Dispose();
 		}
 		/// <summary>
 		/// Stores NoColor as an explicit pair rather than removing the entry, so later reads return

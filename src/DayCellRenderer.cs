@@ -63,6 +63,8 @@ namespace Activity_Scheduler
 				y = DrawText(act.Cost, smallFont, Brushes.DarkGreen, y);
 				y = DrawText(act.Location, smallFont, Brushes.Black, y);
 			}
+			font.Dispose();
+			smallFont.Dispose();
 			return y;
 		}
 

@@ -42,6 +42,8 @@ namespace Activity_Scheduler
       preview.Width = 400;
       preview.Height = 600;
       preview.ShowDialog();
+      preview.Dispose();
+      pd.Dispose();
     }
 
     /// <summary>
@@ -102,6 +104,9 @@ namespace Activity_Scheduler
           y += detailFont.Height * (1 + count);
         }
       }
+      pen.Dispose();
+      font.Dispose();
+      detailFont.Dispose();
     }
   }
 }

@@ -87,7 +87,9 @@ namespace Activity_Scheduler
 				// Keeps the aspect ratio at a fixed width of 300: a 600x400 bitmap gives 1.5 and a
 				// 300x200 thumbnail.
 				float aRatio = 1f * image.Width / image.Height;
+				Image fullSize = image;
 				image = image.GetThumbnailImage(300, (int)(300/aRatio), null, IntPtr.Zero);
+				fullSize.Dispose();
 			}
 			
 			string fileName = FileUtility.BaseName(filename);
@@ -99,7 +101,8 @@ namespace Activity_Scheduler
 			// Builds a new array rather than mutating imageNames, so callers holding the old array
 			// from GetImages keep a consistent copy.
 			List<string> names = new List<string>(imageNames);
-			names.Add(fileName);
+			if (!names.Contains(fileName))
+				names.Add(fileName);
 			names.Sort(new ImageNameComparer());
 			imageNames = new string[names.Count];
 			names.CopyTo(imageNames);

@@ -29,12 +29,12 @@ namespace Activity_Scheduler
 				return false;
 			
 			// Count back to figure out if correct month.
-			DateTime day = startDay;
+			DateTime day = new DateTime(startDay.Year, startDay.Month, 1);
 			int count;
-			// Counts month steps from startDay until reaching or passing someDay. For example, Jan
-			// 15 to Mar 15 gives count 2, which matches when numMonths is 2. A someDay on or
-			// before startDay gives count 0, which always matches.
-			for(count = 0; day < someDay; count++)
+			// Counts month steps from the 1st of startDay's month until the last 1st on or before
+			// someDay. For example, Jan 10 to Mar 15 gives count 2, which matches when numMonths
+			// is 2. A someDay in or before startDay's month gives count 0, which always matches.
+			for(count = 0; day.AddMonths(1) <= someDay; count++)
 				day = day.AddMonths(1);
 
 			return (count % numMonths == 0);

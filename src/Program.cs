@@ -29,7 +29,7 @@ namespace Activity_Scheduler
 				// Only a real installation sends console output to StdOut.txt in the data folder;
 				// otherwise it stays on the console.
 				if ( ApplicationConfiguration.Instance.IsRealInstallation )
-					Console.SetOut( new StreamWriter( ApplicationConfiguration.Instance.GetDataDirectory() + @"\StdOut.txt" ) );
+					Console.SetOut( new StreamWriter( ApplicationConfiguration.Instance.GetDataDirectory() + @"\StdOut.txt" ) { AutoFlush = true } );
 
 				ScheduleManager.CreateInstance();
 				UpdateManager.CreateInstance();

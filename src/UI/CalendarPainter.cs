@@ -65,6 +65,8 @@ namespace Activity_Scheduler.UI
 					graphics.ResetClip();
 				}
 			}
+			titleFont.Dispose();
+			headingFont.Dispose();
 		}
 
 		/// <summary>

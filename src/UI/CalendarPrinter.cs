@@ -58,6 +58,7 @@ namespace Activity_Scheduler.UI
 			// print a date string
 			string dateString = "Printed on " + DateTime.Now.ToString();
 			e.Graphics.DrawString( dateString, font, Brushes.Black, bounds.X + 10, bounds.Y + bounds.Height );
+			font.Dispose();
 
 			nextMonthToPrint++;
 			// Stops once every month has been printed; one page is printed per entry in the list.

@@ -14,14 +14,15 @@ namespace Activity_Scheduler.UI
             form.Left = Control.MousePosition.X - (form.Width / 2);
             form.Top = Control.MousePosition.Y - (form.Height / 2);
 
-            // Make sure form is on the screen
-            form.Left = Math.Max(form.Left, 0);
-            form.Top = Math.Max(form.Top, 0);
+            // Make sure form is on the screen under the mouse
+            Rectangle area = Screen.FromPoint(Control.MousePosition).WorkingArea;
+            form.Left = Math.Max(form.Left, area.Left);
+            form.Top = Math.Max(form.Top, area.Top);
             // Pulls the right and bottom edges inside the working area: width 1024, form 300, left
-            // 900 gives min(1200,1024)-300 = 724. This runs after the zero clamp, so it wins when
-            // the form is larger than the area.
-            form.Left = Math.Min(form.Left + form.Width, Screen.PrimaryScreen.WorkingArea.Width) - form.Width;
-            form.Top = Math.Min(form.Top + form.Height, Screen.PrimaryScreen.WorkingArea.Height) - form.Height;
+            // 900 gives min(1200,1024)-300 = 724. This runs after the left and top clamp, so it
+            // wins when the form is larger than the area.
+            form.Left = Math.Min(form.Left + form.Width, area.Right) - form.Width;
+            form.Top = Math.Min(form.Top + form.Height, area.Bottom) - form.Height;
         }
         #endregion
 

@@ -54,8 +54,8 @@ namespace Activity_Scheduler.UI
 
     public void Register(IAnimationListener listener)
     {
-      // Registration locks the same list the frame handler walks, so adding a listener cannot
-      // change the list during a notification.
+      // Registration locks the same list the frame handler copies, so the copy is never taken
+      // half-changed; listeners are told from the copy, outside the lock.
       lock( listeners )
       {
         listeners.Add(listener);
@@ -97,19 +97,21 @@ namespace Activity_Scheduler.UI
         return;
       }
 
+      IAnimationListener[] current;
       lock( listeners )
       {
-        foreach (IAnimationListener l in listeners)
-        {        
-          // A failing listener is logged and skipped, so later listeners are still notified.
-          try
-          {
-            l.FrameChanged(file);
-          }
-          catch( Exception e )
-          {
-            Log("  exception caught: " + e);
-          }
+        current = listeners.ToArray();
+      }
+      foreach (IAnimationListener l in current)
+      {
+        // A failing listener is logged and skipped, so later listeners are still notified.
+        try
+        {
+          l.FrameChanged(file);
+        }
+        catch( Exception e )
+        {
+          Log("  exception caught: " + e);
         }
       }
     }

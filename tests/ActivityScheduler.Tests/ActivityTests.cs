@@ -104,6 +104,19 @@ namespace ActivityScheduler.Tests
 		}
 
 		[Fact]
+		public void MonthlyCountsItsMonthsFromTheStartMonth()
+		{
+			MonthlyRecurrenceRelation relation = new MonthlyRecurrenceRelation(20);
+			relation.NumMonths = 2;
+			DateTime start = new DateTime(2026, 12, 13);
+			relation.StartDate = start;
+			Assert.True(relation.HappensOn(start, new DateTime(2026, 12, 20)));
+			Assert.False(relation.HappensOn(start, new DateTime(2027, 1, 20)));
+			Assert.True(relation.HappensOn(start, new DateTime(2027, 2, 20)));
+			Assert.False(relation.HappensOn(start, new DateTime(2027, 2, 13)));
+		}
+
+		[Fact]
 		public void WeekBasedMonthlyFindsTheNthOrLastWeekdayEveryNMonths()
 		{
 			WeekBasedMonthlyRecurrenceRelation last = new WeekBasedMonthlyRecurrenceRelation(-1, DayOfWeek.Friday);

@@ -59,16 +59,16 @@ namespace ActivityScheduler.Tests
 		}
 
 		/// <summary>
-		/// Runs the action on the next dialog of type T that opens, from the dialog's own message
-		/// loop, the way a person's clicks reach it.
+		/// Runs the action on the next dialog of type T, or of the named type, that opens, from the
+		/// dialog's own message loop, the way a person's clicks reach it.
 		/// </summary>
-		public static void WhenOpen<T>(Action<T> action) where T : Form
+		public static void WhenOpen<T>(Action<T> action, string typeName = null) where T : Form
 		{
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate {
 				foreach (Form form in Application.OpenForms) {
-					if (form is T && form.Visible) {
+					if (form is T && form.Visible && (typeName == null || form.GetType().Name == typeName)) {
 						timer.Stop();
 						action((T) form);
 						return;
@@ -76,6 +76,14 @@ namespace ActivityScheduler.Tests
 				}
 			};
 			timer.Start();
+		}
+
+		/// <summary>
+		/// Answers the next message box with the given button.
+		/// </summary>
+		public static void Answer(DialogResult answer)
+		{
+			WhenOpen<Form>(box => box.DialogResult = answer, "MessageBoxForm");
 		}
 
 		public static Activity AddActivity(string title, DateTime date, RecurrenceRelation recurrence)

@@ -54,10 +54,13 @@ namespace ActivityScheduler.Tests
 		private class FrameListener : IAnimationListener
 		{
 			public int frames;
+			public bool leavesOnItsFirstFrame;
 
 			public void FrameChanged(string file)
 			{
 				Interlocked.Increment(ref frames);
+				if (leavesOnItsFirstFrame)
+					ImageAnimatorProxy.Instance.Unregister(this);
 			}
 		}
 
@@ -65,6 +68,9 @@ namespace ActivityScheduler.Tests
 		public void AnimatedImageMovesOnAndTellsItsListeners()
 		{
 			Bitmap spin = (Bitmap) ImageManager.Instance.LoadImage("Spin.gif");
+			FrameListener leaving = new FrameListener();
+			leaving.leavesOnItsFirstFrame = true;
+			ImageAnimatorProxy.Instance.Register(leaving);
 			FrameListener listener = new FrameListener();
 			ImageAnimatorProxy.Instance.Register(listener);
 			Color first = spin.GetPixel(1, 1);
@@ -75,6 +81,7 @@ namespace ActivityScheduler.Tests
 					later = spin.GetPixel(1, 1);
 			}
 			ImageAnimatorProxy.Instance.Unregister(listener);
+			Assert.Equal(1, leaving.frames);
 			Assert.True(listener.frames > 0);
 			Assert.NotEqual(first, later);
 		}

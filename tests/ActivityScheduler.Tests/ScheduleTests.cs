@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using Activity_Scheduler;
 using Activity_Scheduler.Core;
@@ -33,6 +34,32 @@ namespace ActivityScheduler.Tests
 			Assert.Equal(new[] { "Sports", Color.Green.ToArgb().ToString(), "Work", Color.Blue.ToArgb().ToString() }, saved.CalendarColors);
 			Assert.Equal(Color.Green.ToArgb(), ApplicationConfiguration.Instance.GetCalendarColor("Sports").ToArgb());
 			Assert.Equal(ApplicationConfiguration.Instance.NoColor, ApplicationConfiguration.Instance.GetCalendarColor("Unknown"));
+		}
+
+		[Fact]
+		public void CalendarsAddedAndDeletedInTheDialogKeepToTheSavedOrder()
+		{
+			ScheduleManager schedule = Fixture.NewSchedule();
+			schedule.AddCalendar("Home");
+			Fixture.WhenOpen<CalendarDefinitionForm>(form => {
+				Fixture.Find<TextBox>(form, "newCalendarTextBox").Text = "Work";
+				Fixture.Answer(DialogResult.Yes);
+				Fixture.Find<Button>(form, "addButton").PerformClick();
+				Fixture.Find<ComboBox>(form, "deleteCalendarComboBox").SelectedItem = "Home";
+				Fixture.Answer(DialogResult.Yes);
+				Fixture.Find<Button>(form, "deleteButton").PerformClick();
+				Fixture.Answer(DialogResult.Yes);
+				Fixture.Find<Button>(form, "saveOrderButton").PerformClick();
+				form.Close();
+			});
+			new CalendarDefinitionForm();
+			Assert.Equal(new[] { "Default", "Work" }, schedule.Calendars);
+		}
+
+		[Fact]
+		public void AppKeyIsNullWhereNeitherRegistryViewHoldsIt()
+		{
+			Assert.Null(ApplicationConfiguration.Instance.GetAppKey(false));
 		}
 
 		[Fact]
