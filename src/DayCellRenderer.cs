@@ -14,6 +14,9 @@ namespace Activity_Scheduler
 	class DayCellRenderer
 	{
 		private const int ThumbnailSize = 32;
+		// Made once: every cell of every repaint and printed page draws with them.
+		private static readonly Font font = new Font(FontFamily.GenericSansSerif, 8);
+		private static readonly Font smallFont = new Font(FontFamily.GenericSansSerif, 7);
 
 		private Graphics graphics;
 		private float width = 100;
@@ -31,8 +34,6 @@ namespace Activity_Scheduler
 		/// </summary>
 		public float Render(DateTime date, List<Activity> activities)
 		{
-			Font font = new Font(FontFamily.GenericSansSerif, 8);
-			Font smallFont = new Font(FontFamily.GenericSansSerif, 7);
 			float y = yOrigin;
 
 			if (renderDate)
@@ -63,8 +64,6 @@ namespace Activity_Scheduler
 				y = DrawText(act.Cost, smallFont, Brushes.DarkGreen, y);
 				y = DrawText(act.Location, smallFont, Brushes.Black, y);
 			}
-			font.Dispose();
-			smallFont.Dispose();
 			return y;
 		}
 
