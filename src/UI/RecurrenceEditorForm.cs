@@ -32,7 +32,8 @@ namespace Activity_Scheduler.UI
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox recurrenceDetailsGroupBox;
         private System.Windows.Forms.GroupBox recurrenceRangeGroupBox;
-        private System.Windows.Forms.Button helpButton;	// Start date of activity being recurrence
+        private System.Windows.Forms.Button helpButton;
+        // Start date of activity being recurrence
         private DateTime date;
 
         /// <summary>
