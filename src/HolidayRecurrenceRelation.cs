@@ -7,7 +7,7 @@ namespace Activity_Scheduler
 	public class HolidayRecurrenceRelation : RecurrenceRelation
 	{
 
-		#region Indirect Fields
+		#region Private Fields
 
 		/// <summary>
 		/// Positive counts from the start of the month; negative counts from the end, with -1
@@ -61,7 +61,7 @@ namespace Activity_Scheduler
 
         #endregion
 
-        #region Direct Methods
+        #region Public Methods
 
         public override bool HappensOn(DateTime startDay, DateTime someDay)
 		{

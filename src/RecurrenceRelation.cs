@@ -7,14 +7,14 @@ namespace Activity_Scheduler
 	public abstract class RecurrenceRelation
 	{
 
-		#region Indirect Fields
+		#region Private Fields
 
 		private DateTime startDate;
 		private DateTime endDate;
 		
 		#endregion
 
-		#region Direct Methods
+		#region Public Methods
 
 		public abstract bool HappensOn(DateTime startDay, DateTime someDay);
 
@@ -60,7 +60,7 @@ namespace Activity_Scheduler
 
         #endregion
 
-        #region Indirect Methods
+        #region Helper Methods
 
         /// <summary>
         /// Both bounds are inclusive, and the end bound applies only when an end date is in use.
