@@ -22,12 +22,10 @@ namespace Activity_Scheduler
 				app.Visible = false;
 			}
 			object missing = Missing.Value;
-			object missing2 = Missing.Value;
-			object missing3 = Missing.Value;
 			object visible = true;
 			object next = Missing.Value;
 			object noProofing = true;
-			_Document document = app.Documents.Add (ref missing, ref missing2, ref missing3, ref visible);
+			_Document document = app.Documents.Add (ref missing, ref missing, ref missing, ref visible);
 			document.Words.First.InsertBefore (text);
 			ProofreadingErrors errors = document.SpellingErrors;
 			// The count is read before the dialog runs, so it reports errors in the entered text,
@@ -36,10 +34,10 @@ namespace Activity_Scheduler
 			document.CheckSpelling (ref next, ref noProofing, ref next, ref next, ref next, ref next, ref next, ref next,
 			 ref next, ref next, ref next, ref next);
 			app.Visible = false;
-			object start = (object)0;
+			object start = 0;
 			// Stop one short of the end to drop the final paragraph mark the document always
 			// holds.
-			object end = (object)(document.Characters.Count - 1);
+			object end = document.Characters.Count - 1;
 			string correctText = document.Range (ref start, ref end).Text;
 			SpellCheckResult result = new SpellCheckResult ();
 			result.errorCount = countOrig;
