@@ -44,7 +44,6 @@ namespace Activity_Scheduler
 				ExportToHtmlDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 				HideMenubar = false;
 				StartupTipsFlag = true;
-				HideMenubar = false;
 				this.StartupSize = new int[0];
 				this.PrintMargins = new int[0];
 				this.ProductKey = "";
@@ -162,7 +161,7 @@ namespace Activity_Scheduler
 		public string GetDataDirectory()
 		{
 			string appDataDir =
-					Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData).ToString();
+					Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 			appDataDir += "\\Activity Scheduler";
 			if (!Directory.Exists(appDataDir)) {
 				Directory.CreateDirectory(appDataDir);
@@ -437,9 +436,7 @@ namespace Activity_Scheduler
 
 		private SerializableConfiguration MakeDefaultConfiguration()
 		{
-			SerializableConfiguration configuration = new SerializableConfiguration();
-
-			return configuration;
+			return new SerializableConfiguration();
 		}
 
 		/// <summary>
