@@ -86,9 +86,9 @@ namespace Activity_Scheduler
 			if (image is Bitmap) {
 				// Keeps the aspect ratio at a fixed width of 300: a 600x400 bitmap gives 1.5 and a
 				// 300x200 thumbnail.
-				float aRatio = 1f * image.Width / image.Height;
+				float imageRatio = 1f * image.Width / image.Height;
 				Image fullSize = image;
-				image = image.GetThumbnailImage(300, (int)(300/aRatio), null, IntPtr.Zero);
+				image = image.GetThumbnailImage(300, (int)(300/imageRatio), null, IntPtr.Zero);
 				fullSize.Dispose();
 			}
 			
@@ -243,23 +243,21 @@ namespace Activity_Scheduler
 		private Image CreateThumbnail( string fileName, int width, int height )
 		{
 			Image image = LoadImage( fileName );
-			float aRatio = 1f * image.Width / image.Height;
+			float imageRatio = 1f * image.Width / image.Height;
 
-			float aRatio2 = ( (float) width ) / height;
+			float requestedRatio = ( (float) width ) / height;
 			// Sizes within 0.05 of the image ratio are used as given; otherwise one side shrinks.
 			// A 400x200 image asked for 100x100 gives 100x50.
-			if ( Math.Abs( aRatio - aRatio2 ) > 0.05 )
+			if ( Math.Abs( imageRatio - requestedRatio ) > 0.05 )
 			{
 				// adjust to prevent distortion
-				if ( aRatio > aRatio2 )
-					height = (int) ( width / aRatio );
+				if ( imageRatio > requestedRatio )
+					height = (int) ( width / imageRatio );
 				else
-					width = (int) ( height * aRatio );
+					width = (int) ( height * imageRatio );
 			}
 
-			Image.GetThumbnailImageAbort del = null;
-			Image thumbnail = image.GetThumbnailImage( width, height, del, IntPtr.Zero );
-			return thumbnail;
+			return image.GetThumbnailImage( width, height, null, IntPtr.Zero );
 		}
 
 	} // class ImageManager
