@@ -22,8 +22,7 @@ namespace Activity_Scheduler.Core
 
         public void OnUnhandledException(object sender, UnhandledExceptionEventArgs args)
         {
-            Exception ex = (Exception)args.ExceptionObject;
-            HandleException(ex);
+            HandleException((Exception)args.ExceptionObject);
         }
 
         private string ExceptionLog
