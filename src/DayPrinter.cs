@@ -87,12 +87,12 @@ namespace Activity_Scheduler
         y += 2;
 
         // Title, time, location
-        List<Activity> acts2 = new List<Activity>();
-        acts2.Add(act);
+        List<Activity> oneActivity = new List<Activity>();
+        oneActivity.Add(act);
         renderer.XOrigin = x;
         renderer.YOrigin = y;
         // Render returns the y just below what it drew, which becomes the next starting line.
-        y = renderer.Render(date, acts2);
+        y = renderer.Render(date, oneActivity);
 
         // Details
         if( act.Details.Length > 0 )

@@ -6,19 +6,19 @@ namespace Activity_Scheduler.UI
 	{
 		public static void DrawImageWithoutDistortion(Graphics graphics, Image img, float x, float y, float width, float height)
 		{
-			float x2 = x;
+			float left = x;
 			// Centre only along an axis where the image is smaller; a larger image starts at the
 			// area's edge and draws past it.
 			if (img.Width < width)
-				x2 = x + (width / 2) - (img.Width / 2);
-			float y2 = y;
+				left = x + (width / 2) - (img.Width / 2);
+			float top = y;
 			if (img.Height < height)
-				y2 = y + (height / 2) - (img.Height / 2);
+				top = y + (height / 2) - (img.Height / 2);
 			// Drawn at the image's own size, never scaled.
 			graphics.DrawImage(
 				img,
-				x2,
-				y2,
+				left,
+				top,
 				img.Width,
 				img.Height);
 		}
